@@ -1,7 +1,5 @@
-namespace GodsEye.Classes
+namespace GodsEye.Classes.Enumerations
 {
-    public class Enumerations
-    {
         public enum AdminUserRole { Admin, Accountant, }
         public enum AppointmentBufferPosition { Before, After }
         public enum AppointmentType { Hygiene, Dental, Appointment, Recall }
@@ -93,5 +91,4 @@ namespace GodsEye.Classes
         public enum UsaState { alabama, alaska, arizona, arkansas, california, colorado, connecticut, delaware, florida, georgia, hawaii, idaho, illinois, indiana, iowa, kansas, kentucky, louisiana, maine, maryland, massachusetts, michigan, minnesota, mississippi, missouri, montana, nebraska, nevada, newHampshire, newJersey, newMexio, newYork, northCarolina, northDakota, ohio, oklahoma, oregon, pennsylvania, rhodeIsland, southCarolina, southDakota, tennessee, texas, utah, vermont, virginia, washington, westVirginia, wisconsin, wyoming }
         public enum UserDefinedFieldComparison { Equals, NotEquals, Contains }
         public enum UserRole { Dev, Admin, Implementation, Support, ReadOnly }
-    }
 }

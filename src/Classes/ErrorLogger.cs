@@ -30,7 +30,7 @@ namespace GodsEye.Classes
         /// practiceId and onlineBookingProductKey are used only when a Critical entry is forwarded
         /// to the log service.
         /// </summary>
-        public bool Log(Exception ex, string customErrorMsg, LogSeverity severity, Guid? practiceId = null, Guid? onlineBookingProductKey = null)
+        public bool Log(Exception ex, string customErrorMsg = null, LogSeverity severity = LogSeverity.Warning, Guid? practiceId = null, Guid? onlineBookingProductKey = null)
         {
             return LogIssue(ex, customErrorMsg, severity, practiceId, onlineBookingProductKey);
         }

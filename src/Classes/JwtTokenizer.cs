@@ -7,7 +7,6 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.AspNetCore.DataProtection;
 using GodsEye.Classes;
 using GodsEye.Models.TelriLin;
-using GodsEye.Models.Spiderman;
 using System.Security.Cryptography.X509Certificates;
 using Microsoft.IdentityModel.Logging;
 

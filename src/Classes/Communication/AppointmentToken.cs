@@ -1,4 +1,4 @@
-using Enumerations;
+using GodsEye.Classes.Enumerations;
 using GodsEye.Classes;
 using GodsEye.Models;
 using System;

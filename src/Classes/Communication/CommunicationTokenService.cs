@@ -1,6 +1,5 @@
 using Godseye.Models.OnlineBooking;
 using GodsEye.Classes.API_Communication.UrlServices;
-using GodsEye.Classes.Utilities;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Hosting;
 using Newtonsoft.Json;
@@ -11,7 +10,7 @@ using System.Net.Http;
 using System.Security.Cryptography;
 using System.Security.Policy;
 using System.Threading.Tasks;
-using static GodsEye.Classes.Enumerations;
+using GodsEye.Classes.Enumerations;
 
 namespace GodsEye.Classes.Communication
 {
@@ -240,7 +239,7 @@ namespace GodsEye.Classes.Communication
                                 { startPosition = "OnlineBookingLink".Length; }
                                 else
                                 { startPosition = "btn_OnlineBookingLink".Length; }
-                                if (int.TryParse(token.Substring(startPosition), out telrilinLinkId))
+                                if (token.Length > startPosition && int.TryParse(token.Substring(startPosition), out telrilinLinkId))
                                 {
                                     telrilinLinkIds.Add(telrilinLinkId);
                                 }
@@ -789,7 +788,7 @@ namespace GodsEye.Classes.Communication
             }
             catch (System.Exception exc)
             {
-                _logger.Log(exc, "Error - Failed to generate Confirmation Webhook URL", Enumerations.LogSeverity.Warning, practiceId);
+                _logger.Log(exc, "Error - Failed to generate Confirmation Webhook URL", LogSeverity.Warning, practiceId);
                 url = string.Empty;
             }
 

@@ -3,7 +3,7 @@ using RestSharp;
 using RestSharp.Authenticators;
 using System.Net;
 using System.Text.RegularExpressions;
-using static GodsEye.Classes.Enumerations;
+using GodsEye.Classes.Enumerations;
 using GodsEye.Classes.ValidationClasses;
 
 namespace GodsEye.Classes.Communication

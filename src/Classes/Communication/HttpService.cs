@@ -37,7 +37,7 @@ public static class HttpService
 	/// Returns null when building the request fails; the error is logged, or written to the console
 	/// when there is no logger.
 	/// </summary>
-	public static HttpRequestMessage? CreateHttpRequest(ApiRequest request, string uri, HttpMethod method, ErrorLogger? logger)
+	public static HttpRequestMessage? CreateHttpRequest(ApiRequest request, string uri, HttpMethod method, ErrorLogger? logger = null)
 	{
 		HttpRequestMessage? httpReq = null;
 		try

@@ -1,7 +1,7 @@
 using System;
 using System.Reflection;
 using GodsEye.Models;
-using Enumerations;
+using GodsEye.Classes.Enumerations;
 using GodsEye.Classes;
 
 namespace GodsEye.Classes.Communication

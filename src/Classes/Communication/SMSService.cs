@@ -1,6 +1,4 @@
 using System;
-using GodsEye.Classes.Extensions;
-using GodsEye.DbContexts;
 using GodsEye.Models;
 using System.Collections.Generic;
 using Twilio;
@@ -109,34 +107,28 @@ namespace GodsEye.Classes.Communication
 					bool? persistentAction = null;
 					string serviceSid = null;
 					string riskCheck = null;
-					// Positional call. The argument order must match this Twilio SDK overload
-					// exactly, because a shifted null changes which option is set. The webhook URL
-					// sits in the status-callback slot.
+					// Named arguments, so each option lands in its own parameter. The webhook URL
+					// is the status callback.
 					msgResource = MessageResource.Create(
-						toPhone,
-						null,
-						createFrom,
-						null,
-						createMessage,
-						null,
-						url,
-						null,
-						maxPrice,
-						provideFeedback,
-						attempt,
-						validityPeriod,
-						forceDelivery,
-						null,
-						addressRetention,
-						smartEncoded,
-						sendAs,
-						shortenUrls,
-						scheduleType,
-						sendAt,
-						persistentAction,
-						serviceSid,
-						riskCheck,
-						restClient);
+						to: toPhone,
+						from: createFrom,
+						body: createMessage,
+						statusCallback: url,
+						maxPrice: maxPrice,
+						provideFeedback: provideFeedback,
+						attempt: attempt,
+						validityPeriod: validityPeriod,
+						forceDelivery: forceDelivery,
+						addressRetention: addressRetention,
+						smartEncoded: smartEncoded,
+						persistentAction: sendAs,
+						shortenUrls: shortenUrls,
+						scheduleType: scheduleType,
+						sendAt: sendAt,
+						sendAsMms: persistentAction,
+						contentSid: serviceSid,
+						contentVariables: riskCheck,
+						client: restClient);
 				}
 				else
 				{
@@ -161,30 +153,24 @@ namespace GodsEye.Classes.Communication
 					string serviceSid = null;
 					string riskCheck = null;
 					msgResource = MessageResource.Create(
-						toPhone,
-						null,
-						createFrom,
-						null,
-						createMessage,
-						null,
-						null,
-						null,
-						maxPrice,
-						provideFeedback,
-						attempt,
-						validityPeriod,
-						forceDelivery,
-						null,
-						addressRetention,
-						smartEncoded,
-						sendAs,
-						shortenUrls,
-						scheduleType,
-						sendAt,
-						persistentAction,
-						serviceSid,
-						riskCheck,
-						restClient);
+						to: toPhone,
+						from: createFrom,
+						body: createMessage,
+						maxPrice: maxPrice,
+						provideFeedback: provideFeedback,
+						attempt: attempt,
+						validityPeriod: validityPeriod,
+						forceDelivery: forceDelivery,
+						addressRetention: addressRetention,
+						smartEncoded: smartEncoded,
+						persistentAction: sendAs,
+						shortenUrls: shortenUrls,
+						scheduleType: scheduleType,
+						sendAt: sendAt,
+						sendAsMms: persistentAction,
+						contentSid: serviceSid,
+						contentVariables: riskCheck,
+						client: restClient);
 				}
 
 				// A created resource can still carry an error code. The exception thrown here is
@@ -372,17 +358,9 @@ namespace GodsEye.Classes.Communication
 					//create msg in the convo
 					var body = msg;
 					var messageResource = Twilio.Rest.Conversations.V1.Conversation.MessageResource.Create(
-						conversationSid, 
-						null, 
-						body, 
-						null, 
-						null, 
-						null, 
-						null, 
-						null, 
-						null, 
-						null, 
-						twilioRestClient);
+						pathConversationSid: conversationSid, 
+						body: body, 
+						client: twilioRestClient);
 
 					if(messageResource != null)
 					{
@@ -543,7 +521,7 @@ namespace GodsEye.Classes.Communication
 				
 				var twilioRestClient = new TwilioRestClient(accountSid, authToken);
 
-				ConversationResource.Update(cid, friendlyName, null, null, null, null, null, null, null, null, null, twilioRestClient);
+				ConversationResource.Update(pathSid: cid, friendlyName: friendlyName, client: twilioRestClient);
 				retVal = true;
 			}
 			catch (Exception e)
@@ -603,7 +581,7 @@ namespace GodsEye.Classes.Communication
 			try
 			{
 				var twilioRestClient = new TwilioRestClient(accountSid, authToken);
-				var conversationResource = ConversationResource.Read(null, null, twilioRestClient);
+				var conversationResource = ConversationResource.Read(client: twilioRestClient);
 
 				if(conversationResource != null)
 				{
@@ -639,7 +617,7 @@ namespace GodsEye.Classes.Communication
 			try
 			{
 				var twilioRestClient = new TwilioRestClient(accountSid, authToken);
-				retVal = ConversationResource.Create(friendlyName, null, null, null, null, null, null, null, null, null, twilioRestClient);
+				retVal = ConversationResource.Create(friendlyName: friendlyName, client: twilioRestClient);
 				var toPhoneSms = FormatPhone(toPhone);
 				var fromPhoneSms = FormatPhone(fromPhone);
 				var participant = ParticipantResource.Create(retVal.Sid, null, toPhoneSms, fromPhoneSms, null, null, null, null, null, null, twilioRestClient);

@@ -38,7 +38,7 @@ namespace GodsEye.Classes.MiscFunctions
         /// Builds a VARCHAR containing the patients full details formatted as the API defines.
         /// Usually this is just the UDID or the title,firstname, middlename, lastname.
         /// </summary>
-        public static string FormatName(string UDID, string title, string firstName, string middleName, string lastName, bool includeTitle, bool firstNameLast, bool includeUDID, MiddleNameFormat includeMiddleName)
+        public static string FormatName(string UDID, string title, string firstName, string middleName, string lastName, bool includeTitle = true, bool firstNameLast = false, bool includeUDID = false, MiddleNameFormat includeMiddleName = default)
         {
             string retVal;
             string fullStringAppender = string.Empty;
@@ -133,7 +133,7 @@ namespace GodsEye.Classes.MiscFunctions
         /// For MSSQL the identifier is bracket-quoted and any "]" is doubled so the name cannot
         /// close the bracket early. For example, "a]b" becomes "[a]]b]" and null becomes "[]".
         /// </summary>
-        public static string Dlmt(string tableName, Enumerations.DatabaseType dbType)
+        public static string Dlmt(this string tableName, Enumerations.DatabaseType dbType)
         {
             string retVal;
 
@@ -159,7 +159,7 @@ namespace GodsEye.Classes.MiscFunctions
         }
 
 
-        public static string Dlmt(string tableName, string columnName, Enumerations.DatabaseType dbType)
+        public static string Dlmt(this string tableName, string columnName, Enumerations.DatabaseType dbType)
         {
             string retVal;
 
@@ -190,7 +190,7 @@ namespace GodsEye.Classes.MiscFunctions
         /// O'Neil becomes 'O''Neil' and null becomes ''. Other database types get the raw value,
         /// without quotes or escaping.
         /// </summary>
-        public static string FormatStringForQuery(string parameter, Enumerations.DatabaseType dbType)
+        public static string FormatStringForQuery(this string parameter, Enumerations.DatabaseType dbType)
         {
             string retVal;
             try
@@ -214,7 +214,7 @@ namespace GodsEye.Classes.MiscFunctions
             return retVal;
         }
 
-        public static string FormatDateForQuery(DateTime parameter, Enumerations.DatabaseType dbType)
+        public static string FormatDateForQuery(this DateTime parameter, Enumerations.DatabaseType dbType)
         {
             string retVal;
             try
@@ -240,7 +240,7 @@ namespace GodsEye.Classes.MiscFunctions
             return retVal;
         }
 
-        public static string FormatBoolForQuery(bool parameter, Enumerations.DatabaseType dbType)
+        public static string FormatBoolForQuery(this bool parameter, Enumerations.DatabaseType dbType)
         {
             string retVal;
             try

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Net;
 using System.Net.Http;
 using System.Buffers;
-using GetAPI.Databases.GodsEye_Tables;
 
 namespace GodsEye.Classes.API_Communication.UrlServices
 {

@@ -1,4 +1,4 @@
-using Enumerations;
+using GodsEye.Classes.Enumerations;
 using GodsEye.Models.TelriLin;
 using GodsEye.Models.SpidermanQuerySystem;
 using System;

@@ -1,4 +1,4 @@
-using Enumerations;
+using GodsEye.Classes.Enumerations;
 using System;
 
 namespace GodsEye.Classes.Communication.Spiderman

@@ -1,4 +1,3 @@
-using GodsEye.Models.API_Communication.Toretto;
 using GodsEye.Models.TelriLin;
 using Newtonsoft.Json;
 

@@ -1,5 +1,4 @@
 using GodsEye.Models.API_Communication.TelriLin;
-using GodsEye.Models.API_Communication.Toretto;
 using GodsEye.Models.TelriLin;
 using System;
 

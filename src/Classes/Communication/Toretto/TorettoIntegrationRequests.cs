@@ -1,6 +1,5 @@
-using Enumerations;
+using GodsEye.Classes.Enumerations;
 using GodsEye.Models.API_Communication.OnPremClient;
-using GodsEye.Models.API_Communication.Toretto;
 using GodsEye.Models.FendaZa;
 using Newtonsoft.Json;
 using System;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Web;
-using GodsEye.Models.FendaZa.Patient;
 using Newtonsoft.Json;
 
 namespace GodsEye.Models.API_Communication.TelriLin
