@@ -1,4 +1,4 @@
-using GodsEye.Classes.AWSCognito;
+using static GodsEye.Classes.AWSCognito;
 using System.ComponentModel.DataAnnotations;
 using GodsEye.Classes;
 using GodsEye.Classes.Enumerations;

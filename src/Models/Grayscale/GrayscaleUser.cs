@@ -1,4 +1,4 @@
-using GodsEye.Classes.AWSCognito;
+using static GodsEye.Classes.AWSCognito;
 using GodsEye.Classes.Enumerations;
 using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations.Schema;
