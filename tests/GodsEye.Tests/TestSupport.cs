@@ -31,3 +31,40 @@ public static class TestHost
 	public static ErrorLogger Logger(CapturingLogger sink = null, IConfiguration config = null, IHostEnvironment env = null) =>
 		new ErrorLogger(sink ?? new CapturingLogger(), config ?? Config(), env ?? Env());
 }
+
+/// <summary>The outside-server stand-in that test.sh starts, and configuration pointing the library at it.</summary>
+public static class StandIn
+{
+	public const string PracticeId = "6f1c2a9e-4b3d-4e8a-9c1f-2d7e5b8a0c11";
+
+	public static string Url => Environment.GetEnvironmentVariable("STANDIN_URL")
+		?? throw new InvalidOperationException("STANDIN_URL is not set: run the tests with test.sh, which starts the stand-in.");
+
+	public static Dictionary<string, string> Settings(string spidermanKey = "query-service-test-key") => new()
+	{
+		["Spiderman:URI_Dev"] = Url + "/spiderman",
+		["Spiderman:URI_PROD"] = Url + "/spiderman",
+		["Spiderman:API_KEY"] = spidermanKey,
+		["Toretto:URI_CodeLog"] = Url + "/toretto/codelog",
+		["Toretto:URI_OnlineBookingAppointment"] = Url + "/toretto/onlinebookingappointment",
+		["Toretto:API_KEY"] = "central-service-test-key",
+		["API_KEY"] = "confirmation-test-key",
+		["ConfirmationWebhook:URI_Dev"] = "https://confirm.reminders.example/",
+		["SecureForms:URI_Dev"] = "https://forms.reminders.example/form/",
+		["OnlineBooking:URI_DEV"] = "https://book.reminders.example/?product=",
+	};
+
+	/// <summary>Follows nothing: returns where a link redirects, through the stand-in's proxy.</summary>
+	public static async Task<string> RedirectOf(string link)
+	{
+		using var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+		using HttpResponseMessage response = await client.GetAsync(link);
+		return response.Headers.Location?.OriginalString;
+	}
+
+	public static async Task<string> Get(string path)
+	{
+		using var client = new HttpClient();
+		return await client.GetStringAsync(Url + path);
+	}
+}
