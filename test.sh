@@ -15,4 +15,4 @@ port=$(cat "$state/port")
 cat /etc/ssl/certs/ca-certificates.crt "$state/ca.pem" > "$state/bundle.pem"
 
 STANDIN_URL="http://127.0.0.1:$port" HTTPS_PROXY="http://127.0.0.1:$port" NO_PROXY=127.0.0.1,localhost \
-	SSL_CERT_FILE="$state/bundle.pem" dotnet test GodsEye.slnx --no-build
+	SSL_CERT_FILE="$state/bundle.pem" AWS_CA_BUNDLE="$state/bundle.pem" dotnet test GodsEye.slnx --no-build

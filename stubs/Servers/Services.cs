@@ -26,13 +26,10 @@ public static partial class Services
 				if (path == "/toretto/codelog") return CodeLog(request);
 				if (path == "/toretto/onlinebookingappointment") return OnlineBookingOptions(request);
 				if (path == "/_standin/codelog") return Response.Json(200, new JsonArray(CodeLogs.Select(c => c.DeepClone()).ToArray()).ToJsonString());
+				if (path == "/_standin/mailgun/messages") return Response.Json(200, new JsonArray(MailgunMessages.Select(m => m.DeepClone()).ToArray()).ToJsonString());
 				return Response.Text(404, "No service at " + request.Path);
 			}
-			return request.Host switch
-			{
-				"api.short.io" => ShortIo(request),
-				_ => FollowShortLink(request),
-			};
+			return Route(request);
 		}
 	}
 
@@ -125,12 +122,13 @@ public static partial class Services
 		return new string(Enumerable.Range(0, 7).Select(_ => alphabet[RandomNumberGenerator.GetInt32(alphabet.Length)]).ToArray());
 	}
 
-	/// <summary>Any other host: a short link made here redirects to its original address.</summary>
+	/// <summary>Any other host: a short link made here redirects to its original address; its preview (?d=1) shows it.</summary>
 	private static Response FollowShortLink(Request request)
 	{
 		string link = "https://" + request.Host + request.Path;
-		return ShortLinks.TryGetValue(link, out string original)
-			? new Response(302, "text/plain", Array.Empty<byte>(), new() { ["Location"] = original })
-			: Response.Text(404, "No such link: " + link);
+		if (!ShortLinks.TryGetValue(link, out string original)) return Response.Text(404, "No such link: " + link);
+		return request.QueryValues.GetValueOrDefault("d") == "1"
+			? Response.Text(200, "Preview: " + original)
+			: new Response(302, "text/plain", Array.Empty<byte>(), new() { ["Location"] = original });
 	}
 }

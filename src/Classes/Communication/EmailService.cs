@@ -262,7 +262,7 @@ namespace GodsEye.Classes.Communication
                     foreach (InlineHtmlImage htmlImage in emailDetails.HtmlImages)
                     {
                         if (htmlImage != null && htmlImage.ImageBytes != null)
-                            request.AddFile(MAILGUN_VAR_INLINE, htmlImage.ImageBytes, htmlImage.ImageName, "gif");
+                            request.AddFile(MAILGUN_VAR_INLINE, htmlImage.ImageBytes, htmlImage.ImageName, "image/gif");
                     }
                 }
 
@@ -500,7 +500,7 @@ namespace GodsEye.Classes.Communication
                         // The comma is added only once something has already been written, so
                         // empty ids are dropped without leaving separators. For example, ["a", "",
                         // "b"] gives "a,b". An empty first id followed by "b" gives "b", not ",b".
-                        if (!string.IsNullOrEmpty(result))
+                        if (!string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(entityId))
                             result += ",";
 
                         if (!string.IsNullOrEmpty(entityId))
