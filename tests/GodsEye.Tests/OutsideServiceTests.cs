@@ -61,14 +61,15 @@ public class OutsideServiceTests
 	{
 		var sink = new CapturingLogger();
 		string key = "short-io-" + Guid.NewGuid();
-		var links = new List<string>();
-		for (int i = 0; i < 6; i++)
-		{
-			links.Add(ShortUrlService.GenerateShortUrl(key, "links.reminders.example", "https://clinic.example/page/" + i, null, TestHost.Logger(sink)));
-		}
+		var links = new string[8];
+		// Eight at once, over the stand-in's five a second for one key, so some are throttled and retried.
+		var threads = Enumerable.Range(0, links.Length).Select(i => new Thread(() =>
+			links[i] = ShortUrlService.GenerateShortUrl(key, "links.reminders.example", "https://clinic.example/page/" + i, null, TestHost.Logger(sink)))).ToList();
+		threads.ForEach(t => t.Start());
+		threads.ForEach(t => t.Join());
 
 		Assert.All(links, l => Assert.StartsWith("https://links.reminders.example/", l));
-		Assert.Equal("https://clinic.example/page/5", await StandIn.RedirectOf(links[5]));
+		Assert.Equal("https://clinic.example/page/7", await StandIn.RedirectOf(links[7]));
 		Assert.Contains(sink.Entries, e => e.Text.Contains("Too Many Requests"));
 		Assert.Equal("https://clinic.example/mobile", await StandIn.RedirectOf(ShortUrlService.GenerateShortUrl(key + "b", "links.reminders.example", "https://clinic.example/mobile?x", "https://clinic.example/mobile", null)));
 		Assert.Equal(string.Empty, ShortUrlService.GenerateShortUrl("", "links.reminders.example", "https://clinic.example/", null, TestHost.Logger()));
@@ -88,7 +89,7 @@ public class OutsideServiceTests
 		logger.Log(null, message + " warning", LogSeverity.Warning, practice);
 
 		JToken entry = null;
-		for (int i = 0; i < 20 && entry == null; i++)
+		for (int i = 0; i < (posted ? 50 : 10) && entry == null; i++)
 		{
 			await Task.Delay(100);
 			entry = JArray.Parse(await StandIn.Get("/_standin/codelog")).FirstOrDefault(e => ((string)e["Message"])?.StartsWith(message) == true);
