@@ -163,7 +163,24 @@ namespace Amazon.CognitoIdentityProvider
 			return new T { ChallengeName = name, Session = session, ChallengeParameters = { ["USER_ID_FOR_SRP"] = user.Username } };
 		}
 
-		private static T Tokens_<T>(Pool pool, User user, bool newDevice = false) where T : InitiateAuthResponse, new()
+		/// <summary>Starts the server side of SRP and answers its SALT, SRP_B and SECRET_BLOCK.</summary>
+		private static (T Response, Challenge Started) SrpChallenge<T>(Pool pool, User user, ChallengeNameType name, string srpA, BigInteger verifier, byte[] salt, string deviceKey = null)
+			where T : InitiateAuthResponse, new()
+		{
+			Challenge started = null;
+			T response = Respond<T>(pool, user, name, c =>
+			{
+				c.DeviceKey = deviceKey;
+				Srp.Begin(c, Srp.FromHex(srpA), verifier);
+				started = c;
+			});
+			response.ChallengeParameters["SALT"] = Convert.ToHexString(salt);
+			response.ChallengeParameters["SRP_B"] = started.B.ToString("X");
+			response.ChallengeParameters["SECRET_BLOCK"] = started.SecretBlock;
+			return (response, started);
+		}
+
+		private static T IssueTokens<T>(Pool pool, User user, bool newDevice = false) where T : InitiateAuthResponse, new()
 		{
 			var result = new AuthenticationResultType { AccessToken = Opaque(), IdToken = Opaque(), RefreshToken = Opaque(), TokenType = "Bearer", ExpiresIn = 3600 };
 			Tokens[result.AccessToken] = Tokens[result.RefreshToken] = (pool, user);
@@ -182,7 +199,7 @@ namespace Amazon.CognitoIdentityProvider
 			if (user.Status == UserStatusType.FORCE_CHANGE_PASSWORD) return Respond<T>(pool, user, ChallengeNameType.NEW_PASSWORD_REQUIRED);
 			if (user.MfaEnabled) return Respond<T>(pool, user, ChallengeNameType.SOFTWARE_TOKEN_MFA);
 			if (pool.MfaRequired) return Respond<T>(pool, user, ChallengeNameType.MFA_SETUP);
-			return Tokens_<T>(pool, user);
+			return IssueTokens<T>(pool, user);
 		}
 
 		private static User SignInUser(Pool pool, string username)
@@ -207,7 +224,7 @@ namespace Amazon.CognitoIdentityProvider
 			if (request.AuthFlow == AuthFlowType.REFRESH_TOKEN_AUTH)
 			{
 				var owner = ByToken(request.AuthParameters.GetValueOrDefault("REFRESH_TOKEN"));
-				var refreshed = Tokens_<InitiateAuthResponse>(owner.Pool, owner.User);
+				var refreshed = IssueTokens<InitiateAuthResponse>(owner.Pool, owner.User);
 				Tokens.Remove(refreshed.AuthenticationResult.RefreshToken);
 				refreshed.AuthenticationResult.RefreshToken = null;
 				return refreshed;
@@ -221,14 +238,8 @@ namespace Amazon.CognitoIdentityProvider
 			}
 			if (request.AuthFlow != AuthFlowType.USER_SRP_AUTH) throw new InvalidParameterException("Unsupported auth flow.");
 
-			BigInteger A = Srp.FromHex(request.AuthParameters.GetValueOrDefault("SRP_A"));
 			BigInteger verifier = Srp.Verifier(user.Salt, pool.Name + user.Username, user.Password);
-			var response = Respond<InitiateAuthResponse>(pool, user, ChallengeNameType.PASSWORD_VERIFIER, c => Srp.Begin(c, A, verifier));
-			var started = Sessions[response.Session];
-			response.ChallengeParameters["SALT"] = Convert.ToHexString(user.Salt);
-			response.ChallengeParameters["SRP_B"] = started.B.ToString("X");
-			response.ChallengeParameters["SECRET_BLOCK"] = started.SecretBlock;
-			return response;
+			return SrpChallenge<InitiateAuthResponse>(pool, user, ChallengeNameType.PASSWORD_VERIFIER, request.AuthParameters.GetValueOrDefault("SRP_A"), verifier, user.Salt).Response;
 		}
 
 		internal static RespondToAuthChallengeResponse RespondToAuthChallenge(RespondToAuthChallengeRequest request)
@@ -254,26 +265,19 @@ namespace Amazon.CognitoIdentityProvider
 			{
 				Challenge c = BySession(request.Session, ChallengeNameType.SOFTWARE_TOKEN_MFA);
 				if (answers.GetValueOrDefault("SOFTWARE_TOKEN_MFA_CODE") != c.User.MfaCode) throw new CodeMismatchException("Invalid code received for user");
-				return Tokens_<RespondToAuthChallengeResponse>(pool, c.User, newDevice: true);
+				return IssueTokens<RespondToAuthChallengeResponse>(pool, c.User, newDevice: true);
 			}
 			if (request.ChallengeName == ChallengeNameType.DEVICE_SRP_AUTH)
 			{
 				User user = SignInUser(pool, answers.GetValueOrDefault("USERNAME"));
 				string deviceKey = answers.GetValueOrDefault("DEVICE_KEY");
 				if (deviceKey == null || !user.Devices.TryGetValue(deviceKey, out var device) || !device.Confirmed) throw new ResourceNotFoundException("Device does not exist.");
-				var response = Respond<RespondToAuthChallengeResponse>(pool, user, ChallengeNameType.DEVICE_PASSWORD_VERIFIER, c =>
-				{
-					c.DeviceKey = deviceKey;
-					Srp.Begin(c, Srp.FromHex(answers.GetValueOrDefault("SRP_A")), device.Verifier);
-				});
+				var (response, started) = SrpChallenge<RespondToAuthChallengeResponse>(pool, user, ChallengeNameType.DEVICE_PASSWORD_VERIFIER,
+					answers.GetValueOrDefault("SRP_A"), device.Verifier, device.Salt, deviceKey);
 				// The device answer carries no session, so the challenge is found by its secret block.
-				var started = Sessions[response.Session];
 				Sessions.Remove(response.Session);
 				Sessions[started.SecretBlock] = started;
 				response.Session = null;
-				response.ChallengeParameters["SALT"] = Convert.ToHexString(device.Salt);
-				response.ChallengeParameters["SRP_B"] = started.B.ToString("X");
-				response.ChallengeParameters["SECRET_BLOCK"] = started.SecretBlock;
 				return response;
 			}
 			if (request.ChallengeName == ChallengeNameType.DEVICE_PASSWORD_VERIFIER)
@@ -281,7 +285,7 @@ namespace Amazon.CognitoIdentityProvider
 				Challenge c = BySession(answers.GetValueOrDefault("PASSWORD_CLAIM_SECRET_BLOCK"), ChallengeNameType.DEVICE_PASSWORD_VERIFIER);
 				if (c.DeviceKey != answers.GetValueOrDefault("DEVICE_KEY") || !Srp.SignatureMatches(c, c.User.Devices[c.DeviceKey].GroupKey, c.DeviceKey, answers))
 					throw new NotAuthorizedException("Incorrect username or password.");
-				return Tokens_<RespondToAuthChallengeResponse>(pool, c.User);
+				return IssueTokens<RespondToAuthChallengeResponse>(pool, c.User);
 			}
 			throw new InvalidParameterException("Unsupported challenge " + request.ChallengeName?.Value);
 		}

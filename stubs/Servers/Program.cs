@@ -19,7 +19,7 @@ public record Request(string Method, string Host, string Path, string Query, Dic
 {
 	public string Text => Encoding.UTF8.GetString(Body);
 	public string Header(string name) => Headers.GetValueOrDefault(name.ToLowerInvariant());
-	public Dictionary<string, string> QueryValues => Http.ParseForm(Query);
+	public Dictionary<string, string> QueryValues { get; } = Http.ParseForm(Query);
 }
 
 public record Response(int Status, string ContentType, byte[] Body, Dictionary<string, string> Headers = null)

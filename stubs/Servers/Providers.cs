@@ -188,10 +188,13 @@ public static partial class Services
 		string url = "https://" + request.Host + request.Path;
 		var all = items.ToList();
 		int size = int.TryParse(request.QueryValues.GetValueOrDefault("PageSize"), out int s) ? s : 50;
-		var meta = new JsonObject { ["page"] = 0, ["page_size"] = size, ["first_page_url"] = url + "?PageSize=" + size + "&Page=0", ["previous_page_url"] = null, ["url"] = url + "?PageSize=" + size + "&Page=0", ["next_page_url"] = null, ["key"] = key };
 		int page = int.TryParse(request.QueryValues.GetValueOrDefault("Page"), out int p) ? p : 0;
-		if ((page + 1) * size < all.Count) meta["next_page_url"] = url + "?PageSize=" + size + "&Page=" + (page + 1);
-		meta["page"] = page;
+		var meta = new JsonObject
+		{
+			["page"] = page, ["page_size"] = size, ["first_page_url"] = url + "?PageSize=" + size + "&Page=0", ["previous_page_url"] = null,
+			["url"] = url + "?PageSize=" + size + "&Page=" + page, ["key"] = key,
+			["next_page_url"] = (page + 1) * size < all.Count ? url + "?PageSize=" + size + "&Page=" + (page + 1) : null,
+		};
 		var records = all.Skip(page * size).Take(size).Select(i => (JsonNode)i.DeepClone()).ToArray();
 		return Response.Json(200, new JsonObject { [key] = new JsonArray(records), ["meta"] = meta }.ToJsonString());
 	}
@@ -307,10 +310,11 @@ public static partial class Services
 		if (string.IsNullOrEmpty(request.QueryValues.GetValueOrDefault("key")))
 			return Response.Json(403, "{\"error\":{\"code\":403,\"message\":\"Method doesn't allow unregistered callers. Please use API Key.\",\"status\":\"PERMISSION_DENIED\"}}");
 		string longLink = (string)ParseJson(request)?["longDynamicLink"];
-		if (!Uri.TryCreate(longLink, UriKind.Absolute, out Uri uri) || string.IsNullOrEmpty(Http.ParseForm(uri.Query.TrimStart('?')).GetValueOrDefault("link")))
+		string link = Uri.TryCreate(longLink, UriKind.Absolute, out Uri uri) ? Http.ParseForm(uri.Query.TrimStart('?')).GetValueOrDefault("link") : null;
+		if (string.IsNullOrEmpty(link))
 			return Response.Json(400, "{\"error\":{\"code\":400,\"message\":\"Bad Request: longDynamicLink needs a link parameter\",\"status\":\"INVALID_ARGUMENT\"}}");
 		string shortLink = "https://" + uri.Host.ToLowerInvariant() + "/" + NewPath();
-		ShortLinks[shortLink] = Http.ParseForm(uri.Query.TrimStart('?'))["link"];
+		ShortLinks[shortLink] = link;
 		return Response.Json(200, new JsonObject { ["shortLink"] = shortLink, ["previewLink"] = shortLink + "?d=1" }.ToJsonString());
 	}
 
