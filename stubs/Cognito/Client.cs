@@ -452,7 +452,8 @@ namespace Amazon.CognitoIdentityProvider
 			foreach (var attribute in request.UserAttributes)
 			{
 				if (attribute.Name == "sub") throw new InvalidParameterException("Cannot modify the non-mutable attribute sub");
-				user.Attributes[attribute.Name] = attribute.Value;
+				if (string.IsNullOrEmpty(attribute.Value)) user.Attributes.Remove(attribute.Name);
+				else user.Attributes[attribute.Name] = attribute.Value;
 			}
 			user.Modified = DateTime.UtcNow;
 			return new AdminUpdateUserAttributesResponse();

@@ -182,6 +182,10 @@ public class CognitoTests
 		Assert.Equal((UserRole.Support, "ops@example.com"), (byName.UserRole, byName.Email));
 		Assert.Equal(2, (await _cognito.GetUsers2(_credentials, new LoginFilter(), AWSCognitoLoginType.TelriLin)).Count);
 
+		byEmail.Phone = "+15550101";
+		Assert.True(await _cognito.UpdateCognitoUser(byEmail, _credentials, AWSCognitoLoginType.TelriLin));
+		Assert.Equal("+15550101", ((TelrilinLogin)Assert.Single(await _cognito.GetUsers(_credentials, new LoginFilter { UsernameLike = "eve" }, AWSCognitoLoginType.TelriLin))).Phone);
+
 		byEmail.Email = "eve.new@example.com";
 		byEmail.IsEnabled = false;
 		byEmail.SpoofedPracticeIdentifier = Guid.NewGuid();
