@@ -248,13 +248,18 @@ namespace GodsEye.Classes
                         {
                             loginResult.ErrorMessage = "Invalid username or password";
                             loginResult.WasSuccessful = false;
-                            loginResult.WasDisabled = true;
+                            loginResult.WasDisabled = false;
                             loginResult.AuthChallenge = AWSChallengeType.Failed;
                         }
                         else if (ex.GetType() == typeof(Amazon.CognitoIdentityProvider.Model.PasswordResetRequiredException))
                         {
                             loginResult.AuthChallenge = AWSChallengeType.ForcedPasswordReset;
                             loginResult.RequiresForcedPasswordReset = true;
+                        }
+                        else
+                        {
+                            loginResult.AuthChallenge = AWSChallengeType.Failed;
+                            _logger.Log(ex, null, LogSeverity.Warning);
                         }
                     }
 
@@ -1276,19 +1281,19 @@ namespace GodsEye.Classes
                     retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.PracticeIdentifier.ToString(), COGNITO_ATTRIBUTE_PracticeID);
 
                     string spoofedPracticename = user.SpoofedPracticeName != null ? user.SpoofedPracticeName : "";
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.SpoofedPracticeIdentifier.ToString(), COGNITO_ATTRIBUTE_SpoofedPracticeId);
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.SpoofedPracticeIdentifierOn.ToString(), COGNITO_ATTRIBUTE_SpoofedPracticeDate);
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, spoofedPracticename, COGNITO_ATTRIBUTE_SpoofedPracticeName);
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Email, COGNITO_ATTRIBUTE_Email.ToLower());
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Phone, COGNITO_ATTRIBUTE_Phone.ToLower());
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.SpoofedPracticeIdentifier.ToString(), COGNITO_ATTRIBUTE_SpoofedPracticeId);
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.SpoofedPracticeIdentifierOn?.ToString("MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture), COGNITO_ATTRIBUTE_SpoofedPracticeDate);
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, spoofedPracticename, COGNITO_ATTRIBUTE_SpoofedPracticeName);
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Email, COGNITO_ATTRIBUTE_Email.ToLower());
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Phone, COGNITO_ATTRIBUTE_Phone.ToLower());
 
                     if (user.IsEnabled)
                     {
-                        retval = await this.EnableCognitoUser(provider, user.Username, userPoolId);
+                        retval &= await this.EnableCognitoUser(provider, user.Username, userPoolId);
                     }
                     else
                     {
-                        retval = await this.DisableCognitoUser(provider, user.Username, userPoolId);
+                        retval &= await this.DisableCognitoUser(provider, user.Username, userPoolId);
                     }
                 }
             }
@@ -1317,16 +1322,16 @@ namespace GodsEye.Classes
                     string userPoolId = credentials.qualalinUserPoolId;
 
                     retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, ((int)user.UserRole).ToString(), COGNITO_ATTRIBUTE_UserRole);
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Email, COGNITO_ATTRIBUTE_Email.ToLower());
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Phone, COGNITO_ATTRIBUTE_Phone.ToLower());
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Email, COGNITO_ATTRIBUTE_Email.ToLower());
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.Phone, COGNITO_ATTRIBUTE_Phone.ToLower());
 
                     if (user.IsEnabled)
                     {
-                        retval = await this.EnableCognitoUser(provider, user.Username, userPoolId);
+                        retval &= await this.EnableCognitoUser(provider, user.Username, userPoolId);
                     }
                     else
                     {
-                        retval = await this.DisableCognitoUser(provider, user.Username, userPoolId);
+                        retval &= await this.DisableCognitoUser(provider, user.Username, userPoolId);
                     }
                 }
             }
@@ -1356,15 +1361,15 @@ namespace GodsEye.Classes
                     
                     string spoofedClinicName = user.SpoofedClinicName != null ? user.SpoofedClinicName : "";
                     retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, user.SpoofedTenantId.ToString(), COGNITO_ATTRIBUTE_SpoofedTenantId.ToLower());
-                    retval = await this.SetCognitoAttribute(provider, userPoolId, user.Username, spoofedClinicName, COGNITO_ATTRIBUTE_SpoofedClinicName.ToLower());
+                    retval &= await this.SetCognitoAttribute(provider, userPoolId, user.Username, spoofedClinicName, COGNITO_ATTRIBUTE_SpoofedClinicName.ToLower());
 
                     if (user.IsEnabled)
                     {
-                        retval = await this.EnableCognitoUser(provider, user.Email, userPoolId);
+                        retval &= await this.EnableCognitoUser(provider, user.Username, userPoolId);
                     }
                     else
                     {
-                        retval = await this.DisableCognitoUser(provider, user.Email, userPoolId);
+                        retval &= await this.DisableCognitoUser(provider, user.Username, userPoolId);
                     }
                 }
             }
@@ -1821,6 +1826,10 @@ namespace GodsEye.Classes
             {
                 retval = credentials.telrilinUserPoolId;
             }
+            else if (loginType == AWSCognitoLoginType.BrisanixAdmin)
+            {
+                retval = credentials.brisanixAdminUserPoolId;
+            }
             else if (loginType == AWSCognitoLoginType.BrisanixStandard)
             {
                 retval = credentials.brisanixStandardUserPoolId;
@@ -1920,7 +1929,7 @@ namespace GodsEye.Classes
                     }
                     else if (authChallengeResult.ChallengeName == ChallengeNameType.DEVICE_SRP_AUTH)
                     {
-                        retval = await this.PerformDevicePasswordChallenge(provider, userPoolDetails, TupleAa, srpUsername, deviceKey, deviceGroupKey);
+                        retval = await this.PerformDevicePasswordChallenge(provider, userPoolDetails, TupleAa, srpUsername, deviceKey, deviceGroupKey, authChallengeResult.Session);
                     }
                     else
                         retval.AuthChallenge = AWSChallengeType.Unhandled;
@@ -2033,8 +2042,9 @@ namespace GodsEye.Classes
         /// <param name="userPoolDetails"></param>
         /// <param name="username"></param>
         /// <param name="deviceKey"></param>
+        /// <param name="session">The session of the password challenge's answer</param>
         /// <returns></returns>
-        private async Task<LoginResponse> PerformDevicePasswordChallenge(AmazonCognitoIdentityProviderClient provider, CognitoUserPoolDetails userPoolDetails, Tuple<System.Numerics.BigInteger, System.Numerics.BigInteger> TupleAa, string username, string deviceKey, string deviceGroupKey)
+        private async Task<LoginResponse> PerformDevicePasswordChallenge(AmazonCognitoIdentityProviderClient provider, CognitoUserPoolDetails userPoolDetails, Tuple<System.Numerics.BigInteger, System.Numerics.BigInteger> TupleAa, string username, string deviceKey, string deviceGroupKey, string session)
         {
             LoginResponse retval = new LoginResponse();
 
@@ -2044,6 +2054,7 @@ namespace GodsEye.Classes
                 {
                     ChallengeName = ChallengeNameType.DEVICE_SRP_AUTH,
                     ClientId = userPoolDetails.AppClientID,
+                    Session = session
                 };
 
                 authChallageRequest.ChallengeResponses.Add("USERNAME", username);
@@ -2074,6 +2085,7 @@ namespace GodsEye.Classes
                     {
                         ChallengeName = ChallengeNameType.DEVICE_PASSWORD_VERIFIER,
                         ClientId = userPoolDetails.AppClientID,
+                        Session = authChallengeResult.Session
                     };
 
                     authChallageRequest.ChallengeResponses.Add("USERNAME", username);

@@ -47,7 +47,7 @@ namespace GodsEye.Classes
         /// <summary>
         /// Encypts given input string.
         /// If key is null or input is empty, returns an empty string.
-        /// If encryption fails, returns input string
+        /// If encryption fails, returns an empty string
         /// </summary>
         public string Encrypt(string input)
         {
@@ -61,7 +61,7 @@ namespace GodsEye.Classes
             }
             catch
             {
-                encrypted = input;
+                encrypted = String.Empty;
             }
 
             return encrypted;

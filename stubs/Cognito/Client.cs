@@ -164,7 +164,7 @@ namespace Amazon.CognitoIdentityProvider
 		}
 
 		/// <summary>Starts the server side of SRP and answers its SALT, SRP_B and SECRET_BLOCK.</summary>
-		private static (T Response, Challenge Started) SrpChallenge<T>(Pool pool, User user, ChallengeNameType name, string srpA, BigInteger verifier, byte[] salt, string deviceKey = null)
+		private static T SrpChallenge<T>(Pool pool, User user, ChallengeNameType name, string srpA, BigInteger verifier, byte[] salt, string deviceKey = null)
 			where T : InitiateAuthResponse, new()
 		{
 			Challenge started = null;
@@ -177,7 +177,7 @@ namespace Amazon.CognitoIdentityProvider
 			response.ChallengeParameters["SALT"] = Convert.ToHexString(salt);
 			response.ChallengeParameters["SRP_B"] = started.B.ToString("X");
 			response.ChallengeParameters["SECRET_BLOCK"] = started.SecretBlock;
-			return (response, started);
+			return response;
 		}
 
 		private static T IssueTokens<T>(Pool pool, User user, bool newDevice = false) where T : InitiateAuthResponse, new()
@@ -239,7 +239,7 @@ namespace Amazon.CognitoIdentityProvider
 			if (request.AuthFlow != AuthFlowType.USER_SRP_AUTH) throw new InvalidParameterException("Unsupported auth flow.");
 
 			BigInteger verifier = Srp.Verifier(user.Salt, pool.Name + user.Username, user.Password);
-			return SrpChallenge<InitiateAuthResponse>(pool, user, ChallengeNameType.PASSWORD_VERIFIER, request.AuthParameters.GetValueOrDefault("SRP_A"), verifier, user.Salt).Response;
+			return SrpChallenge<InitiateAuthResponse>(pool, user, ChallengeNameType.PASSWORD_VERIFIER, request.AuthParameters.GetValueOrDefault("SRP_A"), verifier, user.Salt);
 		}
 
 		internal static RespondToAuthChallengeResponse RespondToAuthChallenge(RespondToAuthChallengeRequest request)
@@ -252,7 +252,7 @@ namespace Amazon.CognitoIdentityProvider
 				if (!Srp.SignatureMatches(c, pool.Name, c.User.Username, answers)) WrongPassword(c.User);
 				c.User.FailedAttempts = 0;
 				if (answers.TryGetValue("DEVICE_KEY", out string deviceKey) && c.User.Devices.TryGetValue(deviceKey, out var device) && device.Confirmed && device.Remembered)
-					return new RespondToAuthChallengeResponse { ChallengeName = ChallengeNameType.DEVICE_SRP_AUTH, ChallengeParameters = { ["USERNAME"] = c.User.Username, ["DEVICE_KEY"] = deviceKey } };
+					return Respond<RespondToAuthChallengeResponse>(pool, c.User, ChallengeNameType.DEVICE_SRP_AUTH);
 				return AfterPassword<RespondToAuthChallengeResponse>(pool, c.User);
 			}
 			if (request.ChallengeName == ChallengeNameType.NEW_PASSWORD_REQUIRED)
@@ -269,20 +269,15 @@ namespace Amazon.CognitoIdentityProvider
 			}
 			if (request.ChallengeName == ChallengeNameType.DEVICE_SRP_AUTH)
 			{
-				User user = SignInUser(pool, answers.GetValueOrDefault("USERNAME"));
+				User user = BySession(request.Session, ChallengeNameType.DEVICE_SRP_AUTH).User;
 				string deviceKey = answers.GetValueOrDefault("DEVICE_KEY");
 				if (deviceKey == null || !user.Devices.TryGetValue(deviceKey, out var device) || !device.Confirmed) throw new ResourceNotFoundException("Device does not exist.");
-				var (response, started) = SrpChallenge<RespondToAuthChallengeResponse>(pool, user, ChallengeNameType.DEVICE_PASSWORD_VERIFIER,
+				return SrpChallenge<RespondToAuthChallengeResponse>(pool, user, ChallengeNameType.DEVICE_PASSWORD_VERIFIER,
 					answers.GetValueOrDefault("SRP_A"), device.Verifier, device.Salt, deviceKey);
-				// The device answer carries no session, so the challenge is found by its secret block.
-				Sessions.Remove(response.Session);
-				Sessions[started.SecretBlock] = started;
-				response.Session = null;
-				return response;
 			}
 			if (request.ChallengeName == ChallengeNameType.DEVICE_PASSWORD_VERIFIER)
 			{
-				Challenge c = BySession(answers.GetValueOrDefault("PASSWORD_CLAIM_SECRET_BLOCK"), ChallengeNameType.DEVICE_PASSWORD_VERIFIER);
+				Challenge c = BySession(request.Session, ChallengeNameType.DEVICE_PASSWORD_VERIFIER);
 				if (c.DeviceKey != answers.GetValueOrDefault("DEVICE_KEY") || !Srp.SignatureMatches(c, c.User.Devices[c.DeviceKey].GroupKey, c.DeviceKey, answers))
 					throw new NotAuthorizedException("Incorrect username or password.");
 				return IssueTokens<RespondToAuthChallengeResponse>(pool, c.User);

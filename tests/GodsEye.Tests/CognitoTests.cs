@@ -1,3 +1,4 @@
+using System.Globalization;
 using Amazon.CognitoIdentityProvider;
 using GodsEye.Classes;
 using GodsEye.Classes.Enumerations;
@@ -190,12 +191,32 @@ public class CognitoTests
 		byEmail.IsEnabled = false;
 		byEmail.SpoofedPracticeIdentifier = Guid.NewGuid();
 		byEmail.SpoofedPracticeIdentifierOn = new DateTime(2026, 3, 4, 5, 6, 7);
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
 		Assert.True(await _cognito.UpdateCognitoUser(byEmail, _credentials, AWSCognitoLoginType.TelriLin));
 		var updated = (TelrilinLogin)Assert.Single(await _cognito.GetUsers(_credentials, new LoginFilter { UsernameLike = "eve" }, AWSCognitoLoginType.TelriLin));
-		Assert.Equal(("eve.new@example.com", false, byEmail.SpoofedPracticeIdentifier), (updated.Email, updated.IsEnabled, updated.SpoofedPracticeIdentifier));
+		Assert.Equal(("eve.new@example.com", false, byEmail.SpoofedPracticeIdentifier, byEmail.SpoofedPracticeIdentifierOn), (updated.Email, updated.IsEnabled, updated.SpoofedPracticeIdentifier, updated.SpoofedPracticeIdentifierOn));
 
 		Assert.True(await _cognito.DeleteCognitoUser("eve@example.com", _credentials, AWSCognitoLoginType.TelriLin));
 		Assert.False(await _cognito.DeleteCognitoUser("eve@example.com", _credentials, AWSCognitoLoginType.TelriLin));
 		Assert.Equal("ops", Assert.Single(await _cognito.GetUsers2(_credentials, new LoginFilter(), AWSCognitoLoginType.TelriLin)).Username);
+	}
+
+	[Fact]
+	public async Task BrisanixUsersAreDisabledByUsernameAndAdminUsersDeletedFromTheAdminPool()
+	{
+		string admin = _pool + "admin";
+		var credentials = new CognitoCredentials("key", "secret", "identity", null, null, null, null, admin, admin + "-client", _pool, _pool + "-client", _pool, _pool + "-client");
+		CognitoStandIn.CreateUserPool(_pool, _pool + "-client");
+		CognitoStandIn.CreateUserPool(admin, admin + "-client");
+		var phoneOnly = new BrisanixLogin { Username = "+15550199", Phone = "+15550199", IsEnabled = false };
+		Assert.True(await _cognito.AddCognitoUser(phoneOnly, credentials, AWSCognitoLoginType.BrisanixStandard));
+
+		Assert.True(await _cognito.UpdateCognitoUser(phoneOnly, credentials, AWSCognitoLoginType.BrisanixStandard));
+		Assert.False(Assert.Single(await _cognito.GetUsers(credentials, new LoginFilter { Username = "+15550199" }, AWSCognitoLoginType.BrisanixStandard)).IsEnabled);
+
+		Assert.True(await _cognito.AddCognitoUser(new BrisanixLogin { Username = "+15550199", LegalEntityId = Guid.NewGuid() }, credentials, AWSCognitoLoginType.BrisanixAdmin));
+		Assert.True(await _cognito.DeleteCognitoUser("+15550199", credentials, AWSCognitoLoginType.BrisanixAdmin));
+		Assert.False(await _cognito.DeleteCognitoUser("+15550199", credentials, AWSCognitoLoginType.BrisanixAdmin));
+		Assert.Equal("+15550199", Assert.Single(await _cognito.GetUsers2(credentials, new LoginFilter(), AWSCognitoLoginType.BrisanixStandard)).Username);
 	}
 }

@@ -24,12 +24,13 @@ public class SecurityTests
 	}
 
 	[Fact]
-	public void EmptyInputOrNoKeyGivesEmptyAndBadCipherComesBack()
+	public void EmptyInputNoKeyOrBadKeyGivesEmptyAndBadCipherComesBack()
 	{
 		var service = new EncryptionAtRestService(new KeyInfo());
 		Assert.Equal(string.Empty, service.Encrypt(""));
 		Assert.Equal(string.Empty, service.Decrypt(null));
 		Assert.Equal(string.Empty, new EncryptionAtRestService().Encrypt("text"));
+		Assert.Equal(string.Empty, new EncryptionAtRestService(new KeyInfo(new byte[5], new byte[16])).Encrypt("text"));
 		Assert.Equal("not base64!", service.Decrypt("not base64!"));
 	}
 

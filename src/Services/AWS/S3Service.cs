@@ -32,7 +32,7 @@ namespace GodsEye.Services.AWS
                 // The link expires 15 minutes after it is generated, measured in UTC.
                 double duration = 15; //15 minute
 
-                IAmazonS3 client = new AmazonS3Client(_config[awsKey], _config[awsSecret], Amazon.RegionEndpoint.CACentral1);
+                using IAmazonS3 client = new AmazonS3Client(_config[awsKey], _config[awsSecret], Amazon.RegionEndpoint.CACentral1);
 
                 urlString = GeneratePreSignedURL(client, bucketName, objectKey, duration, httpVerb);
             }
@@ -54,7 +54,7 @@ namespace GodsEye.Services.AWS
             try
             {
                 // A missing configuration value passes null credentials to the client constructor.
-                IAmazonS3 client = new AmazonS3Client(_config[awsKey], _config[awsSecret], Amazon.RegionEndpoint.CACentral1);
+                using IAmazonS3 client = new AmazonS3Client(_config[awsKey], _config[awsSecret], Amazon.RegionEndpoint.CACentral1);
 
                 retval = await DeleteObject(client, bucketName, objectKey);
             }
