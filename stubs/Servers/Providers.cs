@@ -303,12 +303,14 @@ public static partial class Services
 
 	// ---------------------------------------------------------------- Firebase Dynamic Links
 
-	/// <summary>POST /v1/shortLinks?key=: a short and a preview link on the domain of longDynamicLink.</summary>
+	/// <summary>POST /v1/shortLinks?key=: a short and a preview link on the domain of longDynamicLink; more than five a second per key answers 429.</summary>
 	private static Response Firebase(Request request)
 	{
 		if (request.Path != "/v1/shortLinks" || request.Method != "POST") return Response.Json(404, "{\"error\":{\"code\":404,\"message\":\"Not found\"}}");
 		if (string.IsNullOrEmpty(request.QueryValues.GetValueOrDefault("key")))
 			return Response.Json(403, "{\"error\":{\"code\":403,\"message\":\"Method doesn't allow unregistered callers. Please use API Key.\",\"status\":\"PERMISSION_DENIED\"}}");
+		if (OverLinkLimit("firebase " + request.QueryValues["key"]))
+			return Response.Json(429, "{\"error\":{\"code\":429,\"message\":\"Resource has been exhausted\",\"status\":\"RESOURCE_EXHAUSTED\"}}");
 		string longLink = (string)ParseJson(request)?["longDynamicLink"];
 		string link = Uri.TryCreate(longLink, UriKind.Absolute, out Uri uri) ? Http.ParseForm(uri.Query.TrimStart('?')).GetValueOrDefault("link") : null;
 		if (string.IsNullOrEmpty(link))

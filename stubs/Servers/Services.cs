@@ -92,8 +92,18 @@ public static partial class Services
 	}
 
 	private static readonly Dictionary<string, string> ShortLinks = new();
-	private static readonly Dictionary<string, Queue<DateTime>> ShortIoCalls = new();
-	private const int ShortIoLinksPerSecond = 5;
+	private static readonly Dictionary<string, Queue<DateTime>> LinkCalls = new();
+	private const int LinksPerSecond = 5;
+
+	/// <summary>Counts a link call for the key (short.io and Firebase): true when five were already made in the last second.</summary>
+	private static bool OverLinkLimit(string key)
+	{
+		var calls = LinkCalls.TryGetValue(key, out var known) ? known : LinkCalls[key] = new Queue<DateTime>();
+		while (calls.Count > 0 && DateTime.UtcNow - calls.Peek() > TimeSpan.FromSeconds(1)) calls.Dequeue();
+		if (calls.Count >= LinksPerSecond) return true;
+		calls.Enqueue(DateTime.UtcNow);
+		return false;
+	}
 
 	/// <summary>short.io: POST /links makes a short link on the asked domain; more than five a second per key answers 429.</summary>
 	private static Response ShortIo(Request request)
@@ -101,10 +111,7 @@ public static partial class Services
 		if (request.Method != "POST" || request.Path != "/links") return Response.Json(404, "{\"error\":\"Not found\"}");
 		string apiKey = request.Header("authorization");
 		if (string.IsNullOrEmpty(apiKey)) return Response.Json(401, "{\"error\":\"Unauthorized\"}");
-		var calls = ShortIoCalls.TryGetValue(apiKey, out var known) ? known : ShortIoCalls[apiKey] = new Queue<DateTime>();
-		while (calls.Count > 0 && DateTime.UtcNow - calls.Peek() > TimeSpan.FromSeconds(1)) calls.Dequeue();
-		if (calls.Count >= ShortIoLinksPerSecond) return Response.Json(429, "{\"error\":\"Too many requests\"}");
-		calls.Enqueue(DateTime.UtcNow);
+		if (OverLinkLimit("short.io " + apiKey)) return Response.Json(429, "{\"error\":\"Too many requests\"}");
 
 		JsonNode body = ParseJson(request);
 		string domain = (string)body?["domain"], original = (string)body?["originalURL"];

@@ -133,5 +133,6 @@ public class OutsideServiceTests
 		if (sms) { Assert.Equal(form, await StandIn.RedirectOf(parts[3])); }
 		else { Assert.Equal("<a href=\"" + form + "\">IntakeForm</a>", parts[3] + " " + parts[4]); }
 		Assert.Equal("https://book.reminders.example/?product=&appointmentOptionId=0b8d7c6e-5f4a-4b3c-9d2e-1f0a9b8c7d61&patientId=88&blastFilterType=1", parts[^1]);
+		if (!sms) { Assert.Equal("https://book.reminders.example/?product=", await service.Toke("$$OnlineBookingLink7$$", blast, special)); }
 	}
 }

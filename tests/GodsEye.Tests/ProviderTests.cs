@@ -151,6 +151,7 @@ public class ProviderTests
 		sms.SendSMSConversation(patient, ClinicNumber, "Still on for Monday?", conversation.ConversationSid, TwilioSid, TwilioToken);
 		Assert.Equal(("+" + ClinicNumber + "[TelriLin]", CommunicationMessageStatus.Sent), (first.Author, first.Status));
 		Assert.Null(sms.SendSMSConversation(patient, ClinicNumber, "Lost", "CH00000000000000000000000000000000", TwilioSid, TwilioToken));
+		Assert.Null(sms.CreateSmsConversation(location, practice, "Ann Lee", PatientNumber(), "+16135550999", "88", TwilioSid, TwilioToken));
 		var messages = sms.GetConversationMessages(conversation.ConversationSid, TwilioSid, TwilioToken);
 		Assert.Equal(new[] { "Still on for Monday?", "Hello Ann" }, messages.Select(m => m.MessageBody));
 		Assert.All(messages, m => Assert.Equal("[TelriLin]", m.Author));
@@ -189,14 +190,30 @@ public class ProviderTests
 	public async Task FirebaseLinksPointAtTheGivenUrl()
 	{
 		var sink = new CapturingLogger();
-		string shortLink = TinyURLService.CreateTinyURL("firebase-key", TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/book?id=1", false, TestHost.Logger(sink));
+		string shortLink = TinyURLService.CreateTinyURL("firebase-key", TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/book?id=1&slot=2", false, TestHost.Logger(sink));
 		string preview = TinyURLService.CreateTinyURL("firebase-key", TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/book?id=2", true, TestHost.Logger(sink));
 
 		Assert.StartsWith("https://" + TinyURLService.TinyURL_Domain_TelriLin + "/", shortLink);
-		Assert.Equal("https://clinic.example/book?id=1", await StandIn.RedirectOf(shortLink));
+		Assert.Equal("https://clinic.example/book?id=1&slot=2", await StandIn.RedirectOf(shortLink));
 		Assert.EndsWith("?d=1", preview);
 		Assert.Empty(sink.Entries);
 		Assert.Equal(string.Empty, TinyURLService.CreateTinyURL("", TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/", false, TestHost.Logger(sink)));
 		Assert.Contains(sink.Entries, e => e.Text.Contains("No API Key supplied"));
+	}
+
+	[Fact]
+	public void FirebaseLinksSurviveThrottling()
+	{
+		var sink = new CapturingLogger();
+		string key = "firebase-" + Guid.NewGuid();
+		var links = new string[8];
+		// Eight at once, over the stand-in's five a second for one key, so some are throttled and retried.
+		var threads = Enumerable.Range(0, links.Length).Select(i => new Thread(() =>
+			links[i] = TinyURLService.CreateTinyURL(key, TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/page/" + i, false, TestHost.Logger(sink)))).ToList();
+		threads.ForEach(t => t.Start());
+		threads.ForEach(t => t.Join());
+
+		Assert.All(links, l => Assert.StartsWith("https://" + TinyURLService.TinyURL_Domain_TelriLin + "/", l));
+		Assert.Contains(sink.Entries, e => e.Text.Contains("TooManyRequests"));
 	}
 }

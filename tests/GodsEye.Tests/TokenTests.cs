@@ -1,6 +1,7 @@
 using GodsEye.Classes.API_Communication.Spiderman;
 using GodsEye.Classes.Communication;
 using GodsEye.Classes.Enumerations;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace GodsEye.Tests;
@@ -54,7 +55,9 @@ public class TokenTests
 
 		Assert.Equal(new[] { "LocationName", "ConfirmationLink", "OnlineBookingLink7" }, all.Select(t => t.Name));
 		Assert.Equal(CommunicationTokenType.OnlineBooking, all[2].CommunicationTokenType);
-		Assert.Equal(new[] { "LocationName", "OnlineBookingLink7" }, plain.Select(t => t.Name));
+		var read = JsonConvert.DeserializeObject<List<CommunicationToken>>(JsonConvert.SerializeObject(all));
+		Assert.Equal((CommunicationTokenEnum.OnlineBookingLink, CommunicationTokenType.OnlineBooking), (read[2].CommunicationTokenEnum, read[2].CommunicationTokenType));
+		Assert.Equal(new[] { "LocationName" }, plain.Select(t => t.Name));
 		Assert.Equal(new[] { "ConfirmationLink", "OnlineBookingLink7" }, special.Select(t => t.Name));
 		Assert.Equal(5, service.Tokens(CommunicationTokenType.Location).Count);
 		Assert.Null(service.Tokens(CommunicationTokenType.OnlineBooking));

@@ -47,12 +47,7 @@ namespace GodsEye.Classes.Communication
         /// </summary>
         [JsonProperty("specialCaseTokenType")]
 		public Enumerations.CommunicationTokenTypeSpecialCase SpecialCaseTokenType { get; set; }
-        /// <summary>
-        /// This JSON name is also used by CommunicationTokenType below. Json.NET cannot map two
-        /// members to one name, so serializing or deserializing this type fails until one name is
-        /// changed.
-        /// </summary>
-        [JsonProperty("communicationTokenType")]
+        [JsonProperty("communicationTokenEnum")]
 		public Enumerations.CommunicationTokenEnum CommunicationTokenEnum { get; set; }
 		[JsonProperty("communicationTokenType")]
 		public Enumerations.CommunicationTokenType? CommunicationTokenType { get; set; }

@@ -253,7 +253,10 @@ namespace GodsEye.Classes.Communication
                                 CommunicationTokenEnum = CommunicationTokenEnum.OnlineBookingLink,
                                 SpecialCaseTokenType = CommunicationTokenTypeSpecialCase.OnlineBookingUrl
                             };
-                            retList.Add(ct);
+                            if (MatchesFindOption(ct, findTheseTokens, practiceId))
+                            {
+                                retList.Add(ct);
+                            }
                         }
                         else // Every other token
                         {
@@ -271,12 +274,16 @@ namespace GodsEye.Classes.Communication
 					}
 
                     // The booking service is called only when at least one id was parsed and a
-                    // practice is known. In any other case the field keeps whatever an earlier
-                    // call left in it.
+                    // practice is known. In any other case the field is cleared, so the options of
+                    // an earlier message are not used.
                     if (telrilinLinkIds.Count > 0 && practiceId != null)
                     {
                         // Retrieve the online booking appointments for the link ids
                         _onlineBookingAppointments = await GetOnlineBookingAppointments(practiceId, telrilinLinkIds, onlineBookingProductKey);
+                    }
+                    else
+                    {
+                        _onlineBookingAppointments = null;
                     }                    
 				}
 			}
@@ -609,7 +616,7 @@ namespace GodsEye.Classes.Communication
 								// during the scan. The option is looked up in the list saved by
 								// GetDistinctTokensInString, so this only works after that scan
 								// has run for the same message.
-								if (int.TryParse(token.Name.Substring(startPosition), out telrilinLinkId) && _onlineBookingAppointments != null && _onlineBookingAppointments.Count > 0 )
+								if (token.Name.Length > startPosition && int.TryParse(token.Name.Substring(startPosition), out telrilinLinkId) && _onlineBookingAppointments != null && _onlineBookingAppointments.Count > 0 )
                                 {
                                     var onlineBookingAppointment = _onlineBookingAppointments.Where(oba => oba.TelrilinLinkId.HasValue && oba.TelrilinLinkId.Value == telrilinLinkId ).FirstOrDefault();
                                     if (onlineBookingAppointment != null)

@@ -606,8 +606,8 @@ namespace GodsEye.Classes.Communication
 		#region general twilio conversation private methods
 		/// <summary>
 		/// Creates the conversation first and then adds the SMS participant. If adding the
-		/// participant fails, the new conversation is left behind and the exception is caught
-		/// below.
+		/// participant fails, the new conversation is left behind and null is returned, unless
+		/// Twilio names an existing conversation that already holds the participant.
 		/// </summary>
 		private ConversationResource CreateConversation(string friendlyName, string toPhone, string fromPhone, string accountSid, string authToken)
 		{
@@ -624,6 +624,7 @@ namespace GodsEye.Classes.Communication
 			}
 			catch (ApiException apiEx)
 			{
+				retVal = null;
 				//make sure there was no exception because a conversation already exists.
 				if (apiEx.Code == 50416 && !string.IsNullOrEmpty(apiEx.Message))
 				{

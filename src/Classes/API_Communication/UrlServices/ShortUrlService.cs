@@ -33,7 +33,7 @@ namespace GodsEye.Classes.API_Communication.UrlServices
                 {
                     string requestJson = null;
                     string urlToShorten = "";
-                    var client = new RestClient("https://api.short.io/links");
+                    using var client = new RestClient("https://api.short.io/links");
                     var request = new RestRequest();
                     if (!string.IsNullOrEmpty(baseUrlForSMS))
                     {

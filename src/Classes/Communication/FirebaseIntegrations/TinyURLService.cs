@@ -60,26 +60,11 @@ namespace GodsEye.Classes.Communication.FirebaseIntegrations
                 }
 
                 string httpLink = string.Format(FireBaseDynamicLinkURL, apiKey);
-                longLink = string.Format(LongURL, domain, url);
+                // The target is encoded, so its own query string stays inside the link parameter.
+                longLink = string.Format(LongURL, domain, HttpUtility.UrlEncode(url));
 
                 //replace the # character (if it's there) with the escape encoding for # (i.e. %23) for windows mobile redirect links
                 longLink = longLink.Replace("#", HttpUtility.UrlEncode("#"));
-
-                HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(httpLink);
-
-                httpRequest.ContentType = "application/json";
-                httpRequest.Method = "POST";
-
-                using (StreamWriter streamWriter = new StreamWriter(httpRequest.GetRequestStream()))
-                {
-                    // The link is concatenated into JSON without escaping, so a quote or backslash
-                    // in it produces invalid JSON.
-                    string json = "{" +
-                                  "\"longDynamicLink\":\"" + longLink + "\"" +
-                                  "}";
-
-                    streamWriter.Write(json);
-                }
 
                 // Serialises calls across threads so that retries after a 429 space out the whole
                 // process, not just one caller.
@@ -89,9 +74,29 @@ namespace GodsEye.Classes.Communication.FirebaseIntegrations
                     // keeps this thread and the lock busy.
                     while (httpResponse == null || httpResponse.StatusCode == HttpStatusCode.TooManyRequests)
                     {
-                        // GetResponse throws WebException for error statuses, which ends in the
-                        // catch and an empty result.
-                        httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                        // A request is sent only once, so each attempt builds its own.
+                        HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(httpLink);
+
+                        httpRequest.ContentType = "application/json";
+                        httpRequest.Method = "POST";
+
+                        using (StreamWriter streamWriter = new StreamWriter(httpRequest.GetRequestStream()))
+                        {
+                            string json = JsonConvert.SerializeObject(new { longDynamicLink = longLink });
+
+                            streamWriter.Write(json);
+                        }
+
+                        // GetResponse throws WebException for error statuses. A 429 is kept and
+                        // retried; any other ends in the catch and an empty result.
+                        try
+                        {
+                            httpResponse = (HttpWebResponse)httpRequest.GetResponse();
+                        }
+                        catch (WebException webEx) when ((webEx.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.TooManyRequests)
+                        {
+                            httpResponse = (HttpWebResponse)webEx.Response;
+                        }
 
                         if (httpResponse.StatusCode == HttpStatusCode.TooManyRequests)
                         {
