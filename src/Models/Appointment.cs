@@ -233,10 +233,9 @@ namespace GodsEye.Models
                 listOfAppts.AddRange(this.SameDayAppointments);
             }
 
-            // Sorting reads AppointmentInfo.First() on every appointment, this one included, so an
-            // appointment with an empty AppointmentInfo list throws here. A null start time sorts
-            // before any set start time.
-            listOfAppts = listOfAppts.OrderBy(a => a.AppointmentInfo.First().AppointmentStartTime).ToList();
+            // Appointments without details, this one included, are left out. A null start time
+            // sorts before any set start time.
+            listOfAppts = listOfAppts.Where(a => a.GetAppointmentInfo() != null).OrderBy(a => a.GetAppointmentInfo().AppointmentStartTime).ToList();
 
             foreach (var appointment in listOfAppts)
             {
@@ -293,7 +292,7 @@ namespace GodsEye.Models
                 listOfAppts.AddRange(this.SameDayAppointments);
             }
 
-            listOfAppts = listOfAppts.OrderBy(a => a.AppointmentInfo.First().AppointmentStartTime).ToList();
+            listOfAppts = listOfAppts.Where(a => a.GetAppointmentInfo() != null).OrderBy(a => a.GetAppointmentInfo().AppointmentStartTime).ToList();
 
             foreach (var appointment in listOfAppts)
             {
@@ -348,7 +347,7 @@ namespace GodsEye.Models
                 listOfAppts.AddRange(this.SameDayAppointments);
             }
 
-            listOfAppts = listOfAppts.OrderBy(a => a.AppointmentInfo.First().AppointmentStartTime).ToList();
+            listOfAppts = listOfAppts.Where(a => a.GetAppointmentInfo() != null).OrderBy(a => a.GetAppointmentInfo().AppointmentStartTime).ToList();
 
             foreach (var appointment in listOfAppts)
             {
@@ -419,7 +418,7 @@ namespace GodsEye.Models
                 listOfAppts.AddRange(this.SameDayAppointments);
             }
 
-            listOfAppts = listOfAppts.OrderBy(a => a.AppointmentInfo.First().AppointmentStartTime).ToList();
+            listOfAppts = listOfAppts.Where(a => a.GetAppointmentInfo() != null).OrderBy(a => a.GetAppointmentInfo().AppointmentStartTime).ToList();
 
             foreach (var appointment in listOfAppts)
             {
@@ -488,7 +487,7 @@ namespace GodsEye.Models
                 listOfAppts.AddRange(this.SameDayAppointments);
             }
 
-            listOfAppts = listOfAppts.OrderBy(a => a.AppointmentInfo.First().AppointmentStartTime).ToList();
+            listOfAppts = listOfAppts.Where(a => a.GetAppointmentInfo() != null).OrderBy(a => a.GetAppointmentInfo().AppointmentStartTime).ToList();
 
             foreach (var appointment in listOfAppts)
             {

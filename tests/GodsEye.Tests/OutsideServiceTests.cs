@@ -57,6 +57,19 @@ public class OutsideServiceTests
 	}
 
 	[Fact]
+	public async Task QueryAnswersThatAreNotAJsonStringGiveNull()
+	{
+		var settings = StandIn.Settings();
+		settings["Spiderman:URI_Dev"] = settings["Spiderman:URI_PROD"] = StandIn.Url + "/_standin/codelog";
+		var config = TestHost.Config(settings);
+		var spiderman = new SpidermanService(config, TestHost.Env(), TestHost.Logger(config: config));
+		var request = new SpidermanQueryRequest { ClientId = Guid.Parse(StandIn.PracticeId), QueryID = QueryRequestQueryMethod.GetAppts };
+
+		Assert.Null(await spiderman.SendRequestSpiderman(request));
+		Assert.Null(await spiderman.SendRequestSpidermanTorettoSpecial(request, SpidermanPipeline.Production));
+	}
+
+	[Fact]
 	public async Task ShortLinksMapToTheGivenUrlAndSurviveThrottling()
 	{
 		var sink = new CapturingLogger();

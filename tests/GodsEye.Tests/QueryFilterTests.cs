@@ -1,3 +1,4 @@
+using System.Globalization;
 using GodsEye.Classes.Enumerations;
 using GodsEye.Classes.MiscFunctions;
 using GodsEye.Models.SpidermanQuerySystem;
@@ -14,18 +15,33 @@ public class QueryFilterTests
 		var filter = new AppointmentWhereQueryFilter
 		{
 			LocationId = "L'1",
+			ProviderId = "P'5",
 			AppointmentDateRangeStart = new DateTime(2026, 1, 5),
 			AppointmentDateRangeEnd = new DateTime(2026, 1, 6, 17, 30, 0),
-			AppointmentIds = new List<string> { "10", "1;DROP TABLE x", "11" },
+			AppointmentStartTime = new DateTime(2026, 1, 5, 8, 0, 0),
+			AppointmentEndTime = new DateTime(2026, 1, 6, 12, 0, 0),
+			AppointmentIds = new List<string> { "11", "1;DROP TABLE x", "6f1c2a9e-4b3d", "11" },
 		};
-
-		string where = filter.BuildWhereString(DatabaseType.MSSQL, "Appointment", "Appt_ID", "IsDeleted", "Date", "StartTime", "Appt_ID",
-			"IsBooked", "ProviderId", "Location", "Location_ID", "Patient", "WantsSMS", "WantsEmail", TestHost.Logger());
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		string where;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
+			where = filter.BuildWhereString(DatabaseType.MSSQL, "Appointment", "Appt_ID", "IsDeleted", "Date", "StartTime", "Appt_ID",
+				"IsBooked", "ProviderId", "Location", "Location_ID", "Patient", "WantsSMS", "WantsEmail", TestHost.Logger(), isUpdate: true);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 
 		Assert.Equal(" WHERE [Appointment].[IsDeleted] = 0 AND [Location].[Location_ID] = 'L''1'"
 			+ " AND  ( [Patient].[WantsEmail] = 1 OR [Patient].[WantsSMS] = 1 ) "
 			+ " AND [Appointment].[Date] >= '2026-01-05 00:00:00.000' AND [Appointment].[Date] <= '2026-01-06 17:30:00.000'"
-			+ " AND [Appointment].[Appt_ID] IN  ( 10 , 11 ) "
+			+ " AND [Appointment].[StartTime] >= '2026-01-05 08:00:00.000' AND [Appointment].[StartTime] <= '2026-01-06 12:00:00.000'"
+			+ " AND  AppointmentStatus.[IsCancelled] != 1  AND Appointment.[Date] >= '" + DateTime.Today.ToString("yyyy-MM-dd") + " 00:00:00.000'"
+			+ " AND [Appointment].[Appt_ID] IN  ( '11' , '6f1c2a9e-4b3d' , '11' ) "
+			+ " AND [Appointment].[ProviderId] = 'P''5'"
 			+ " AND [Location].[Location_ID] = 'L''1'", where);
 	}
 
@@ -41,11 +57,11 @@ public class QueryFilterTests
 	[Fact]
 	public void RecallWhereStringWritesBadIdsAsNullAndKeepsUnbookedOnly()
 	{
-		var filter = new RecallWhereQueryFilter { RecallIds = new List<string> { "12", "x", "7" }, RecallDatetimeModifier = 14 };
+		var filter = new RecallWhereQueryFilter { RecallIds = new List<string> { "7", "x", "12", "7" }, RecallDatetimeModifier = 14 };
 
 		string where = filter.BuildWhereString(DatabaseType.MSSQL, "Recall", "Recall_ID", null, "RecallDate", "IsBooked", null, null, null, null, null, TestHost.Logger());
 
-		Assert.Equal(" WHERE [Recall].[Recall_ID] IN  ( 12 , NULL , 7 ) "
+		Assert.Equal(" WHERE [Recall].[Recall_ID] IN  ( 7 , NULL , 12 , 7 ) "
 			+ " AND  CAST([Recall].[RecallDate] AS DATE) >=  DATEADD(DAY, 14, CAST(GETDATE() AS DATE)) AND CAST([Recall].[RecallDate] AS DATE) <= DATEADD(DAY, 14, CAST(GETDATE() AS DATE))"
 			+ " AND [Recall].[IsBooked] = 0", where);
 	}

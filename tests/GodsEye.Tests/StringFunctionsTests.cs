@@ -10,6 +10,8 @@ public class StringFunctionsTests
 {
 	[Theory]
 	[InlineData(true, false, false, MiddleNameFormat.Full, "Dr John Ann Smith")]
+	[InlineData(false, false, false, MiddleNameFormat.Full, "John Ann Smith")]
+	[InlineData(false, true, false, MiddleNameFormat.Initial, "Smith, John A.")]
 	[InlineData(true, true, false, MiddleNameFormat.Initial, "Dr Smith, John A.")]
 	[InlineData(false, false, true, default(MiddleNameFormat), "A12.3 John Smith")]
 	[InlineData(false, true, false, default(MiddleNameFormat), "Smith, John")]

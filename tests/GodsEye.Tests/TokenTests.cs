@@ -1,6 +1,7 @@
 using GodsEye.Classes.API_Communication.Spiderman;
 using GodsEye.Classes.Communication;
 using GodsEye.Classes.Enumerations;
+using GodsEye.Models;
 using Newtonsoft.Json;
 using Xunit;
 
@@ -41,6 +42,18 @@ public class TokenTests
 		string text = await Service().Toke("$$RecipientFirstName$$: $$RecallType$$ due $$RecallDate$$[$$AppointmentDate$$]", recalls[0], new(), language: Language.French);
 
 		Assert.Equal("Cy: Hygiene due lundi 4 mai 2026[]", text);
+	}
+
+	[Fact]
+	public async Task AllAppointmentTimesListTheDayInOrderAndSkipAppointmentsWithoutDetails()
+	{
+		var day = new Appointment
+		{
+			AppointmentInfo = { new(new DateTime(2026, 3, 2, 9, 0, 0), new DateTime(2026, 3, 2, 9, 45, 0), "Cleaning") },
+			SameDayAppointments = new() { new Appointment { AppointmentInfo = { new(new DateTime(2026, 3, 2, 8, 0, 0), new DateTime(2026, 3, 2, 8, 30, 0), "Exam") } }, new Appointment() },
+		};
+
+		Assert.Equal("8:00 AM - 8:30 AM (30 minutes)<br>9:00 AM - 9:45 AM (45 minutes)", await Service().Toke("$$AllAppointmentTime$$", day, new()));
 	}
 
 	[Fact]

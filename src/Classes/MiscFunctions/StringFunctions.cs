@@ -65,15 +65,15 @@ namespace GodsEye.Classes.MiscFunctions
                 //parameter is to be formatted
                 switch (includeMiddleName)
                 {
-                    // The middle name is rendered here, before the first and last names. Its
-                    // leading space therefore depends only on whether a UDID or title was written.
+                    // The middle name is formatted here without a space. The space is decided when it
+                    // is written after the first name.
                     case MiddleNameFormat.Full:
-                        fullStringAppender += InsertNameValue(middleName, (sb.Length > 0));
+                        fullStringAppender += InsertNameValue(middleName, false);
                         break;
                     case MiddleNameFormat.Initial:
                         // Initial keeps only the first character followed by a period, for example
                         // "Ann" becomes "A.".
-                        fullStringAppender += InsertNameValue(middleName, (sb.Length > 0), false, true);
+                        fullStringAppender += InsertNameValue(middleName, false, false, true);
                         break;
                 }
 
@@ -84,12 +84,12 @@ namespace GodsEye.Classes.MiscFunctions
                 {
                     sb.Append(InsertNameValue(lastName, (sb.Length > 0)));
                     sb.Append(InsertNameValue(firstName, (sb.Length > 0), true, false));
-                    sb.Append(fullStringAppender);
+                    sb.Append(InsertNameValue(fullStringAppender, (sb.Length > 0)));
                 }
                 else
                 {
                     sb.Append(InsertNameValue(firstName, (sb.Length > 0)));
-                    sb.Append(fullStringAppender);
+                    sb.Append(InsertNameValue(fullStringAppender, (sb.Length > 0)));
                     sb.Append(InsertNameValue(lastName, (sb.Length > 0)));
                 }
 
@@ -224,7 +224,7 @@ namespace GodsEye.Classes.MiscFunctions
                     case Enumerations.DatabaseType.MSSQL:
                         // Written to millisecond precision. DateTime.Kind is ignored, so no
                         // time-zone conversion takes place.
-                        retVal = "'" + parameter.ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
+                        retVal = "'" + parameter.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture) + "'";
                         break;
                     default:
                         retVal = parameter.ToString();

@@ -85,13 +85,22 @@ namespace GodsEye.Models.SpidermanQuerySystem
                     whereString += tableName.Dlmt(appointmentStartTimeColumn, dbType) + " >= " + AppointmentStartTime.FormatDateForQuery(dbType);
                 }
 
+                if (AppointmentEndTime != default && !string.IsNullOrEmpty(tableName) && !string.IsNullOrEmpty(appointmentStartTimeColumn))
+                {
+                    if (whereString != " WHERE ")
+                    {
+                        whereString += " AND ";
+                    }
+                    whereString += tableName.Dlmt(appointmentStartTimeColumn, dbType) + " <= " + AppointmentEndTime.FormatDateForQuery(dbType);
+                }
+
                 if (isUpdate)
                 {
                     if (whereString != " WHERE ")
                     {
                         whereString += " AND ";
                     }
-                    whereString += " AppointmentStatus.[IsCancelled] != 1  AND Appointment.[Date] >= '" + DateTime.Today.ToString() + "'";
+                    whereString += " AppointmentStatus.[IsCancelled] != 1  AND Appointment.[Date] >= " + DateTime.Today.FormatDateForQuery(dbType);
                 }
 
                 if (AppointmentIds != null && AppointmentIds.Count > 0 && !string.IsNullOrEmpty(tableName) && !string.IsNullOrEmpty(appointmentId))
@@ -102,15 +111,17 @@ namespace GodsEye.Models.SpidermanQuerySystem
                     }
                     whereString += tableName.Dlmt(appointmentId, dbType) + " IN  ( ";
                     List<string> safeIds = AppointmentIds.Where(id => !string.IsNullOrEmpty(id) && id.All(c => char.IsLetterOrDigit(c) || c == '-')).ToList();
-                    foreach (string id in safeIds)
-                    {
-                        whereString += id;
-                        if (id != safeIds.Last())
-                        {
-                            whereString += " , ";
-                        }
-                    }
+                    whereString += string.Join(" , ", safeIds.Select(id => id.FormatStringForQuery(dbType)));
                     whereString += " ) ";
+                }
+
+                if (!string.IsNullOrEmpty(ProviderId) && !string.IsNullOrEmpty(tableName) && !string.IsNullOrEmpty(providerIdColumn))
+                {
+                    if (whereString != " WHERE ")
+                    {
+                        whereString += " AND ";
+                    }
+                    whereString += tableName.Dlmt(providerIdColumn, dbType) + " = " + ProviderId.FormatStringForQuery(dbType);
                 }
 
                 if (!string.IsNullOrEmpty(LocationId) && !string.IsNullOrEmpty(locationTableName) && !string.IsNullOrEmpty(locationIdColumn))

@@ -83,14 +83,7 @@ namespace GodsEye.Models.SpidermanQuerySystem
                     }
                     returnValue += $"{StringFunctions.Dlmt(tableName, primaryKey, dbType)} IN  ( ";
 
-                    foreach(string tempId in RecallIds)
-                    {
-                        returnValue += long.TryParse(tempId, NumberStyles.Integer, CultureInfo.InvariantCulture, out _) ? tempId : "NULL";
-                        if(tempId != RecallIds.Last())
-                        {
-                            returnValue += " , ";
-                        }
-                    }
+                    returnValue += string.Join(" , ", RecallIds.Select(tempId => long.TryParse(tempId, NumberStyles.Integer, CultureInfo.InvariantCulture, out _) ? tempId : "NULL"));
 
                     returnValue += " ) ";
                 }

@@ -39,7 +39,7 @@ namespace GodsEye.Models.SpidermanQuerySystem
                     output += " SET ";
                     output += tableName.Dlmt(fieldName, dbType);
                     output += " = ";
-                    output += FormatUpdateValue(dbType);
+                    output = FormatUpdateValue(dbType) is string value ? output + value : null;
                 }
             }
             catch (Exception ex)

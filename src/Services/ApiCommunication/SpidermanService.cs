@@ -30,8 +30,8 @@ namespace GodsEye.Services.ApiCommunication
         }
 
         /// <summary>
-        /// On an exception this returns ex.Message rather than null, so callers cannot tell error
-        /// text from data.
+        /// Returns null when the request fails or the answer is not a JSON string; the error is
+        /// logged.
         /// </summary>
         public async Task<string> SendRequestSpiderman(SpidermanQueryRequest requestParams)
         {
@@ -57,7 +57,7 @@ namespace GodsEye.Services.ApiCommunication
             }
             catch(Exception ex)
             {
-                retVal = ex.Message;
+                retVal = null;
                 if (requestParams != null)
                     _logger.Log(ex, ERROR_SEND_SPIDERMAN_REQUEST, LogSeverity.Warning, requestParams.ClientId);
                 else
@@ -68,8 +68,8 @@ namespace GodsEye.Services.ApiCommunication
         }
 
         /// <summary>
-        /// Same as SendRequestSpiderman, but the caller chooses the pipeline, and it returns null
-        /// if the HTTP request cannot be built.
+        /// Same as SendRequestSpiderman, but the caller chooses the pipeline, and it also returns
+        /// null if the HTTP request cannot be built.
         /// </summary>
         public async Task<string> SendRequestSpidermanTorettoSpecial(SpidermanQueryRequest requestParams, SpidermanPipeline pipelineToUse)
         {
@@ -95,7 +95,7 @@ namespace GodsEye.Services.ApiCommunication
             }
             catch (Exception ex)
             {
-                retVal = ex.Message;
+                retVal = null;
                 if (requestParams != null)
                     _logger.Log(ex, ERROR_SEND_SPIDERMAN_REQUEST, LogSeverity.Warning, requestParams.ClientId);
                 else

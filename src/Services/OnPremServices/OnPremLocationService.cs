@@ -72,8 +72,7 @@ namespace GodsEye.Services.OnPremServices
                 queryFilter.IncludeDeleted = false;
                 spidermanFilter.QueryFilter = queryFilter;
 
-                // The query service returns ex.Message as its result on failure, so a non-empty
-                // response is not proof that the call succeeded.
+                // The query service returns null on failure.
                 string response = await _spidermanService.SendRequestSpidermanTorettoSpecial(spidermanFilter, filter.PipelineToUse);
 
                 if (!string.IsNullOrEmpty(response))
