@@ -74,12 +74,8 @@ public class OutsideServiceTests
 	{
 		var sink = new CapturingLogger();
 		string key = "short-io-" + Guid.NewGuid();
-		var links = new string[8];
-		// Eight at once, over the stand-in's five a second for one key, so some are throttled and retried.
-		var threads = Enumerable.Range(0, links.Length).Select(i => new Thread(() =>
-			links[i] = ShortUrlService.GenerateShortUrl(key, "links.reminders.example", "https://clinic.example/page/" + i, null, TestHost.Logger(sink)))).ToList();
-		threads.ForEach(t => t.Start());
-		threads.ForEach(t => t.Join());
+		string[] links = StandIn.EightLinksAtOnce(i =>
+			ShortUrlService.GenerateShortUrl(key, "links.reminders.example", "https://clinic.example/page/" + i, null, TestHost.Logger(sink)));
 
 		Assert.All(links, l => Assert.StartsWith("https://links.reminders.example/", l));
 		Assert.Equal("https://clinic.example/page/7", await StandIn.RedirectOf(links[7]));

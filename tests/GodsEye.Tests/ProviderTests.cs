@@ -206,12 +206,8 @@ public class ProviderTests
 	{
 		var sink = new CapturingLogger();
 		string key = "firebase-" + Guid.NewGuid();
-		var links = new string[8];
-		// Eight at once, over the stand-in's five a second for one key, so some are throttled and retried.
-		var threads = Enumerable.Range(0, links.Length).Select(i => new Thread(() =>
-			links[i] = TinyURLService.CreateTinyURL(key, TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/page/" + i, false, TestHost.Logger(sink)))).ToList();
-		threads.ForEach(t => t.Start());
-		threads.ForEach(t => t.Join());
+		string[] links = StandIn.EightLinksAtOnce(i =>
+			TinyURLService.CreateTinyURL(key, TinyURLService.TinyURL_Domain_TelriLin, "https://clinic.example/page/" + i, false, TestHost.Logger(sink)));
 
 		Assert.All(links, l => Assert.StartsWith("https://" + TinyURLService.TinyURL_Domain_TelriLin + "/", l));
 		Assert.Contains(sink.Entries, e => e.Text.Contains("TooManyRequests"));

@@ -62,6 +62,16 @@ public static class StandIn
 		return response.Headers.Location?.OriginalString;
 	}
 
+	/// <summary>Makes eight links at once, over the stand-in's five a second for one key, so some are throttled and retried.</summary>
+	public static string[] EightLinksAtOnce(Func<int, string> makeLink)
+	{
+		var links = new string[8];
+		var threads = Enumerable.Range(0, links.Length).Select(i => new Thread(() => links[i] = makeLink(i))).ToList();
+		threads.ForEach(t => t.Start());
+		threads.ForEach(t => t.Join());
+		return links;
+	}
+
 	public static async Task<string> Get(string path)
 	{
 		using var client = new HttpClient();
